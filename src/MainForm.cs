@@ -13,7 +13,7 @@ namespace IxdaVik
         private IContainer components = null;
         private C1DockingTab NorroNexDockingTab;
         private C1DockingTabPage c1DockingTabPage1;
-        private NorroNexBoostToolBar norroNexBoostToolBar1;
+        private NorroNexSuperToolBar norroNexBoostToolBar1;
         public MainForm()
         {
             this.InitializeComponent();
@@ -30,7 +30,7 @@ namespace IxdaVik
         {
 this.NorroNexDockingTab = new C1.Win.C1Command.C1DockingTab();
 this.c1DockingTabPage1 = new C1.Win.C1Command.C1DockingTabPage();
-this.norroNexBoostToolBar1 = new IxdaVik.NorroNexBoostToolBar();
+this.norroNexBoostToolBar1 = new IxdaVik.NorroNexSuperToolBar();
 ((System.ComponentModel.ISupportInitialize)(this.NorroNexDockingTab)).BeginInit();
 this.NorroNexDockingTab.SuspendLayout();
 this.norroNexBoostToolBar1.SuspendLayout();

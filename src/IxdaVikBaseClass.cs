@@ -1,0 +1,7 @@
+namespace IxdaVik
+{
+    public class IxdaVikBaseClass
+    {
+        public static bool IsXmlValid = false;
+    }
+}
