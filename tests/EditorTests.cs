@@ -19,12 +19,18 @@ namespace IxdaVik.Tests
 
         private NorroNexSuperToolBar ToolBar
         {
-            get { return this.form.Controls.OfType<NorroNexSuperToolBar>().Single(); }
+            get
+            {
+                return this.form.Controls.OfType<NorroNexSuperToolBar>().Single();
+            }
         }
 
         private C1DockingTab Tab
         {
-            get { return this.ToolBar.ContentPanel.Controls.OfType<C1DockingTab>().Single(); }
+            get
+            {
+                return this.ToolBar.ContentPanel.Controls.OfType<C1DockingTab>().Single();
+            }
         }
 
         private string WriteFile(string name, string text)
