@@ -155,13 +155,13 @@ this.ResumeLayout(false);
                 string str = reader.ReadToEnd();
                 int index = str.IndexOf("<title>");
                 int num2 = str.IndexOf("</title>");
-                if ((index != -1) || (num2 != -1))
+                if ((index != -1) && (num2 != -1))
                 {
                     bool flag = false;
                     index += "<title>".Length;
                     string[] strArray = Assembly.GetExecutingAssembly().GetName().Version.ToString().Split(new char[] { '.' });
                     string[] strArray2 = str.Substring(index, num2 - index).Split(new char[] { '.' });
-                    for (int i = 0; i < strArray.Length; i++)
+                    for (int i = 0; (i < strArray.Length) && (i < strArray2.Length); i++)
                     {
                         int localPart = int.Parse(strArray[i]);
                         int remotePart = int.Parse(strArray2[i]);
@@ -189,7 +189,7 @@ this.ResumeLayout(false);
                 }
                 index = str.IndexOf("<news>");
                 num2 = str.IndexOf("</news>");
-                if ((index != -1) || (num2 != -1))
+                if ((index != -1) && (num2 != -1))
                 {
                     index += "<news>".Length;
                     string[] strArray3 = str.Substring(index, num2 - index).Split(new char[] { ':' });
