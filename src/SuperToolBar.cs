@@ -182,7 +182,7 @@ this.ResumeLayout(false);
                         dialog.FileName = "setup.msi";
                         if (dialog.ShowDialog() == DialogResult.OK)
                         {
-                            this.client.DownloadFile("http://www.updates.example/setup.msi", dialog.FileName);
+                            this.client.DownloadFile("https://www.updates.example/setup.msi", dialog.FileName);
                             MessageBox.Show("Download complete. Please shut down the editor to install new version.");
                         }
                     }

@@ -45,7 +45,7 @@ namespace IxdaVik.Tests
             return this.Tab.TabPages[page].Controls.OfType<EditXml>().Single();
         }
 
-        // Runs the action while closing each modal window it opens; returns their titles.
+        // Runs the action while answering each modal window it opens with its default button, or closing it; returns their titles.
         private static List<string> CloseDialogs(Action action)
         {
             List<string> seen = new List<string>();
@@ -56,7 +56,14 @@ namespace IxdaVik.Tests
                 foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
                 {
                     seen.Add(dialog.Text);
-                    dialog.Close();
+                    if (dialog.AcceptButton != null)
+                    {
+                        dialog.AcceptButton.PerformClick();
+                    }
+                    else
+                    {
+                        dialog.Close();
+                    }
                 }
             };
             timer.Start();
@@ -119,27 +126,52 @@ namespace IxdaVik.Tests
             Assert.Single(this.Tab.TabPages);
         }
 
+        // The update site, reached as the proxy: answers the first connections with the page and keeps each request line.
+        private static TcpListener StartSite(string page, int connections, List<string> requests)
+        {
+            TcpListener site = new TcpListener(IPAddress.Loopback, 0);
+            site.Start();
+            AsyncCallback answer = null;
+            answer = delegate(IAsyncResult result)
+            {
+                using (TcpClient client = site.EndAcceptTcpClient(result))
+                {
+                    if (--connections > 0)
+                    {
+                        site.BeginAcceptTcpClient(answer, null);
+                    }
+                    NetworkStream stream = client.GetStream();
+                    byte[] buffer = new byte[4096];
+                    requests.Add(Encoding.ASCII.GetString(buffer, 0, stream.Read(buffer, 0, buffer.Length)).Split('\r')[0]);
+                    byte[] response = Encoding.ASCII.GetBytes("HTTP/1.0 200 OK\r\n\r\n" + page);
+                    stream.Write(response, 0, response.Length);
+                }
+            };
+            site.BeginAcceptTcpClient(answer, null);
+            WebRequest.DefaultWebProxy = new WebProxy("127.0.0.1", ((IPEndPoint)site.LocalEndpoint).Port);
+            return site;
+        }
+
         [Fact]
         public void UpdateCheckKeepsNewNewsDateAndOffersNoOlderVersion()
         {
             string date = DateTime.Now.Ticks.ToString();
-            TcpListener site = new TcpListener(IPAddress.Loopback, 0);
-            site.Start();
-            site.BeginAcceptTcpClient(delegate(IAsyncResult result)
-            {
-                using (TcpClient client = site.EndAcceptTcpClient(result))
-                {
-                    NetworkStream stream = client.GetStream();
-                    stream.Read(new byte[4096], 0, 4096);
-                    byte[] page = Encoding.ASCII.GetBytes("HTTP/1.0 200 OK\r\n\r\n<title>0.9.9.9</title><news>date=" + date + ":link=news.example/</news>");
-                    stream.Write(page, 0, page.Length);
-                }
-            }, null);
-            WebRequest.DefaultWebProxy = new WebProxy("127.0.0.1", ((IPEndPoint)site.LocalEndpoint).Port);
+            TcpListener site = StartSite("<title>0.9.9.9</title><news>date=" + date + ":link=news.example/</news>", 1, new List<string>());
             List<string> dialogs = CloseDialogs(this.form.WebUpdate);
             site.Stop();
             Assert.Equal(new string[] { "NorroNex News" }, dialogs);
             Assert.Equal(date, IxdaVik.Properties.Settings.Default.NewsUpdate);
+        }
+
+        [Fact]
+        public void AcceptedUpdateIsDownloadedOverHttps()
+        {
+            File.Delete(Path.Combine(Application.StartupPath, "setup.msi")); // else the save dialog asks to overwrite it
+            List<string> requests = new List<string>();
+            TcpListener site = StartSite("<title>9.0.0.0</title>", 2, requests);
+            CloseDialogs(this.form.WebUpdate);
+            site.Stop();
+            Assert.Equal("CONNECT www.updates.example:443 HTTP/1.1", requests[1]);
         }
     }
 }
