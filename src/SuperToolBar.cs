@@ -152,22 +152,22 @@ this.ResumeLayout(false);
                 this.client.DownloadDataCompleted += new DownloadDataCompletedEventHandler(this.client_DownloadDataCompleted);
                 Stream stream = this.client.OpenRead("http://updates.example/xmleditorupdate.htm");
                 reader = new StreamReader(stream);
-                string str = reader.ReadToEnd();
-                int index = str.IndexOf("<title>");
-                int num2 = str.IndexOf("</title>");
-                if ((index != -1) && (num2 != -1))
+                string page = reader.ReadToEnd();
+                int start = page.IndexOf("<title>");
+                int end = page.IndexOf("</title>");
+                if ((start != -1) && (end != -1))
                 {
-                    bool flag = false;
-                    index += "<title>".Length;
-                    string[] strArray = Assembly.GetExecutingAssembly().GetName().Version.ToString().Split(new char[] { '.' });
-                    string[] strArray2 = str.Substring(index, num2 - index).Split(new char[] { '.' });
-                    for (int i = 0; (i < strArray.Length) && (i < strArray2.Length); i++)
+                    bool newerVersion = false;
+                    start += "<title>".Length;
+                    string[] localVersion = Assembly.GetExecutingAssembly().GetName().Version.ToString().Split(new char[] { '.' });
+                    string[] remoteVersion = page.Substring(start, end - start).Split(new char[] { '.' });
+                    for (int i = 0; (i < localVersion.Length) && (i < remoteVersion.Length); i++)
                     {
-                        int localPart = int.Parse(strArray[i]);
-                        int remotePart = int.Parse(strArray2[i]);
+                        int localPart = int.Parse(localVersion[i]);
+                        int remotePart = int.Parse(remoteVersion[i]);
                         if (localPart < remotePart)
                         {
-                            flag = true;
+                            newerVersion = true;
                             break;
                         }
                         if (localPart > remotePart)
@@ -175,7 +175,7 @@ this.ResumeLayout(false);
                             break;
                         }
                     }
-                    if (flag && (MessageBox.Show("A newer Version Exists. Please update to the newer version, press 'OK' to download", "New Update", MessageBoxButtons.OKCancel) == DialogResult.OK))
+                    if (newerVersion && (MessageBox.Show("A newer Version Exists. Please update to the newer version, press 'OK' to download", "New Update", MessageBoxButtons.OKCancel) == DialogResult.OK))
                     {
                         SaveFileDialog dialog = new SaveFileDialog();
                         dialog.InitialDirectory = Application.StartupPath;
@@ -187,21 +187,21 @@ this.ResumeLayout(false);
                         }
                     }
                 }
-                index = str.IndexOf("<news>");
-                num2 = str.IndexOf("</news>");
-                if ((index != -1) && (num2 != -1))
+                start = page.IndexOf("<news>");
+                end = page.IndexOf("</news>");
+                if ((start != -1) && (end != -1))
                 {
-                    index += "<news>".Length;
-                    string[] strArray3 = str.Substring(index, num2 - index).Split(new char[] { ':' });
-                    if (strArray3[0].IndexOf("***") == -1)
+                    start += "<news>".Length;
+                    string[] news = page.Substring(start, end - start).Split(new char[] { ':' });
+                    if (news[0].IndexOf("***") == -1)
                     {
-                        string str2 = strArray3[0].Replace("date=", "");
+                        string newsDate = news[0].Replace("date=", "");
                         string newsUpdate = IxdaVik.Properties.Settings.Default.NewsUpdate;
-                        if (!newsUpdate.Equals(str2))
+                        if (!newsUpdate.Equals(newsDate))
                         {
-                            IxdaVik.Properties.Settings.Default.NewsUpdate = str2;
+                            IxdaVik.Properties.Settings.Default.NewsUpdate = newsDate;
                             IxdaVik.Properties.Settings.Default.Save();
-                            newsFrm._Show(strArray3[1].Replace("link=", ""));
+                            newsFrm._Show(news[1].Replace("link=", ""));
                         }
                     }
                 }
