@@ -13,26 +13,19 @@ namespace IxdaVik
 
         private void this_StartupNextInstance(object sender, StartupNextInstanceEventArgs e)
         {
-            SuperToolBar mainForm;
             if (this.MainForm != null)
             {
-                mainForm = (SuperToolBar)this.MainForm;
                 if (e.CommandLine.Count > 1)
                 {
-                    mainForm.CommandLineNextInstance(e.CommandLine[1]);
+                    ((SuperToolBar)this.MainForm).CommandLineNextInstance(e.CommandLine[1]);
                 }
-            }
-            else
-            {
-                mainForm = this.MainForm as SuperToolBar;
             }
         }
 
         protected override void OnCreateMainForm()
         {
             this.MainForm = new SuperToolBar();
-            ThreadStart start = new ThreadStart(((SuperToolBar)this.MainForm).WebUpdate);
-            Thread thread = new Thread(start);
+            Thread thread = new Thread(new ThreadStart(((SuperToolBar)this.MainForm).WebUpdate));
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
         }
