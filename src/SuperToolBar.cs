@@ -1,7 +1,6 @@
 namespace IxdaVik
 {
     using C1.Win.C1Command;
-    using IxdaVik;
     using System;
     using System.ComponentModel;
     using System.Drawing;
